@@ -505,6 +505,21 @@ namespace LBAND_Control
    }
  
     //===================================================================
+    // Boot loader progress passed to the firmware upload screen
+    //================================
+    public class BootLoaderEventArgs
+    {
+        public int step = 0;
+        public string progress = null;
+
+        public BootLoaderEventArgs()
+        {
+            this.step = 0;
+            this.progress = null;
+        }
+    }
+
+    //===================================================================
     // Information extracted from the receiver responses
     //================================
     public class ParsedInfoEventArgs

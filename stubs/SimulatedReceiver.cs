@@ -1,0 +1,82 @@
+// Stand-in for the L-band receiver, a device that is not rebuilt here. It sits on the last of the
+// PC's serial ports and answers the commands the program sends, from state it keeps, in the reply
+// layouts that LBR1.cs and OEM.cs read. Settings, read from the environment:
+//   LBAND_RECEIVER  LBR or OEM (default LBR): which receiver is attached.
+//   LBAND_PORTS     the PC's port names, comma-separated (default COM1); empty means no ports.
+// A receiver answers only when its port was opened at its own rate (LBR 115200, OEM 9600).
+using System;
+using System.IO.Ports;
+using System.Text;
+
+namespace LBAND_Control.Stubs
+{
+    public abstract class SimulatedReceiver
+    {
+        private static LbrReceiver lbr;
+        private static OemReceiver oem;
+        private readonly StringBuilder line = new StringBuilder();
+        private SerialPort port;
+
+        public static string[] PortNames()
+        {
+            string names = Environment.GetEnvironmentVariable("LBAND_PORTS");
+            if (names == null)
+                names = "COM1";
+            string[] ports = names.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            for (int i = 0; i < ports.Length; i++)
+                ports[i] = ports[i].Trim();
+            return ports;
+        }
+
+        /// <summary>The receiver chosen by LBAND_RECEIVER; each kind keeps its state for the whole run.</summary>
+        public static SimulatedReceiver Current
+        {
+            get
+            {
+                if ("OEM".Equals(Environment.GetEnvironmentVariable("LBAND_RECEIVER"), StringComparison.OrdinalIgnoreCase))
+                    return oem ?? (oem = new OemReceiver());
+                return lbr ?? (lbr = new LbrReceiver());
+            }
+        }
+
+        internal static SimulatedReceiver AttachedTo(string portName)
+        {
+            string[] ports = PortNames();
+            return (ports.Length > 0 && ports[ports.Length - 1] == portName) ? Current : null;
+        }
+
+        protected abstract int Baud { get; }
+
+        /// <summary>Handles one command line, without its line ending.</summary>
+        protected abstract void Command(string text);
+
+        internal void Receive(SerialPort from, byte[] buffer, int offset, int count)
+        {
+            lock (this)
+            {
+                if (from.BaudRate != Baud)
+                    return;     // At another rate the receiver sees only noise.
+                port = from;
+                for (int i = offset; i < offset + count; i++)
+                {
+                    char c = (char)buffer[i];
+                    if (c == '\r' || c == '\n')
+                    {
+                        if (line.Length > 0)
+                            Command(line.ToString());
+                        line.Length = 0;
+                    }
+                    else
+                    {
+                        line.Append(c);
+                    }
+                }
+            }
+        }
+
+        protected void Send(string text)
+        {
+            port.Deliver(text);
+        }
+    }
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace LBAND_Control.Tests
+{
+    /// <summary>
+    /// Drives the program's own forms as a user would: Startup's buttons, the main menu's items.
+    /// Screen updates arrive by BeginInvoke, so waits pump the message loop.
+    /// </summary>
+    public static class Screens
+    {
+        public const int OemType = 0, LbrType = 1;
+
+        public static void Pump(Func<bool> done, int milliseconds = 5000)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        public static Startup ShowStartup(string receiver, string ports = "COM1")
+        {
+            Environment.SetEnvironmentVariable("LBAND_RECEIVER", receiver);
+            Environment.SetEnvironmentVariable("LBAND_PORTS", ports);
+            Program.myParser.ConnectionDescriptor = null;
+            Startup startup = new Startup();
+            startup.Show();
+            return startup;
+        }
+
+        /// <summary>Manual, pick the type, OK; returns whether a message box came up.</summary>
+        public static bool ConnectManually(Startup startup, int typeIndex)
+        {
+            Find<Button>(startup, "ManualSelectButton").PerformClick();
+            Find<ComboBox>(startup, "RxTypeComboBox").SelectedIndex = typeIndex;
+            return Answering(() => Find<Button>(startup, "OKButton").PerformClick());
+        }
+
+        /// <summary>Runs an action that may show modal message boxes, closes them and tells whether any came up.</summary>
+        public static bool Answering(Action action)
+        {
+            bool shown = false;
+            System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer();
+            closer.Interval = 50;
+            closer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (form.Modal)
+                    {
+                        shown = true;
+                        form.Close();
+                    }
+                }
+            };
+            closer.Start();
+            action();
+            closer.Dispose();
+            return shown;
+        }
+
+        public static void Disconnect()
+        {
+            if (Program.myPC.serialPort != null)
+                Program.myPC.ClosePort(Program.myPC.serialPort);
+            Program.myParser.ConnectionDescriptor = null;
+            Program.menuIdent = null;
+            Startup.mainMenu.Hide();
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                if (form != Startup.mainMenu)
+                    form.Dispose();
+        }
+    }
+}

@@ -29,6 +29,10 @@ namespace LBAND_Control.Stubs
                     + FirmwareVersion + "\"/>\r\n  <wadiff id=\"" + DecoderVersion + "\"/>\r\n  <bootloader version=\""
                     + BootLoaderVersion + "\"/>\r\n</Identification>\r\n");
             }
+            else if (text == "lif,LorlerixSubscriptionInfo")
+            {
+                Reply(text, "  LorlerixSubscriptionInfo," + SubscriptionFields() + "," + ConfirmationCode + "\r\n");
+            }
             else
             {
                 Send("$L? " + text + ": Invalid command!\r\n" + Prompt);

@@ -38,6 +38,11 @@ namespace LBAND_Control.Stubs
                     case "DDV":
                         Sentence("PRPS,DDV," + UnitCode + "," + OtpromVersion + "," + FlashVersion + "," + DspConstants + "," + DspFirmware);
                         break;
+                    case "VST":
+                        // The confirmation code follows the checksummed part; the line may end without one.
+                        string body = "PRPS,VST," + SubscriptionFields();
+                        Send("$" + body + "*" + Checksum(body) + "," + ConfirmationCode + "\r\n");
+                        break;
                 }
             }
         }

@@ -17,6 +17,16 @@ namespace LBAND_Control.Stubs
         private readonly StringBuilder line = new StringBuilder();
         private SerialPort port;
 
+        // Service subscription, reported by both kinds; only a test's own call changes it.
+        public bool ServiceEnabled = true;
+        public char OperatingMode = '8';
+        public bool DisableReceived = false;
+        public string[] Subscriptions = { "T01", "T07" };
+        public string ServiceCharacter = "V";
+        public string ServiceArea = "04";
+        public string ServiceLevel = "2";
+        public string ConfirmationCode = null;
+
         public static string[] PortNames()
         {
             string names = Environment.GetEnvironmentVariable("LBAND_PORTS");
@@ -72,6 +82,13 @@ namespace LBAND_Control.Stubs
                     }
                 }
             }
+        }
+
+        /// <summary>Status, mode, disable received, subscriptions, service character, area and level.</summary>
+        protected string SubscriptionFields()
+        {
+            return (ServiceEnabled ? "E" : "D") + "," + OperatingMode + "," + (DisableReceived ? "1" : "0") + ","
+                + string.Join(",", Subscriptions) + "," + ServiceCharacter + "," + ServiceArea + "," + ServiceLevel;
         }
 
         protected void Send(string text)

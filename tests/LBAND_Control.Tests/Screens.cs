@@ -71,8 +71,28 @@ namespace LBAND_Control.Tests
             return shown;
         }
 
+        /// <summary>Starts as the program does and connects manually to the given receiver kind.</summary>
+        public static void Connect(string receiver)
+        {
+            Startup startup = ShowStartup(receiver);
+            Assert.False(ConnectManually(startup, receiver == "LBR" ? LbrType : OemType));
+            Assert.True(Startup.mainMenu.Visible);
+        }
+
+        /// <summary>Clicks a main menu item and returns the screen it opened.</summary>
+        public static T OpenFromMenu<T>(string itemName) where T : Form
+        {
+            MenuStrip menu = Find<MenuStrip>(Startup.mainMenu, "mainMenuStrip");
+            menu.Items[itemName].PerformClick();
+            return Application.OpenForms.OfType<T>().Last();
+        }
+
+        /// <summary>Closes each open screen as its user would, then the port, back to a program just started.</summary>
         public static void Disconnect()
         {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                if (!(form is Startup) && form != Startup.mainMenu)
+                    form.Close();
             if (Program.myPC.serialPort != null)
                 Program.myPC.ClosePort(Program.myPC.serialPort);
             Program.myParser.ConnectionDescriptor = null;

@@ -1,10 +1,18 @@
 // Stand-in for the "LBR" receiver, a device (ASCII commands at 115200 baud); see SimulatedReceiver.cs.
-// Each reply echoes the command after "$L: ", then the body, then the port prompt.
+// Each reply echoes the command after "$L: ", then the body, then the port prompt; a command it does
+// not know gets "$L? ...". While the PC's port (SER1) outputs ASCIIDisplay, a "$TD ... ####>" status
+// block is sent every second.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+
 namespace LBAND_Control.Stubs
 {
     public class LbrReceiver : SimulatedReceiver
     {
         private const string Prompt = "SER1>";
+        private static readonly string[] SbfBlockNames = { "LBandReceiverStatus", "LBandTrackerStatus", "LorlerixDecoderStatus", "LorlerixMessages" };
 
         public string Platform = "LD4";
         public string SerialNumber = "3012345";
@@ -14,6 +22,23 @@ namespace LBAND_Control.Stubs
         public string DecoderVersion = "1.5.2";
         public string BootLoaderVersion = "1.0.7";
 
+        public Beam UserBeam = new Beam("Custom", "P", 1550000000, 2400);
+        public string SelectedBeam = "Lorlerix" + StandardBeams[1].Name;
+        public string AntennaPower = "on";
+
+        // SER1, SER2, SER3: baud rate, input, output ("+"-joined list or "none").
+        public int[] PortBaud = { 115200, 19200, 38400 };
+        public string[] PortInput = { "CMD", "none", "CMD" };
+        public string[] PortOutput = { "SBF", "NMEA", "none" };
+        // SBF blocks of Stream1..Stream3, output on SER1..SER3.
+        public List<string>[] SbfBlocks = { new List<string> { "LBandReceiverStatus" }, new List<string>(), new List<string>() };
+
+        // Reference stations and the RTCMa / RTCMb selections.
+        public HashSet<string> RtcmA = new HashSet<string>(ReferenceStations.Take(4));
+        public HashSet<string> RtcmB = new HashSet<string>();
+
+        private Timer asciiDisplay;
+
         protected override int Baud
         {
             get { return 115200; }
@@ -22,26 +47,204 @@ namespace LBAND_Control.Stubs
         protected override void Command(string text)
         {
             string[] args = text.Split(',');
-            if (text == "lif,Identification")
+            string body = null;
+            switch (args[0])
             {
-                Reply(text, "<Identification>\r\n  <hwplatform name=\"" + Platform + "\" serialnr=\"" + SerialNumber
-                    + "\" rxfullid=\"" + FullId + "\"/>\r\n  <mainboard type=\"" + MainBoard + "\"/>\r\n  <gnssfw version=\""
-                    + FirmwareVersion + "\"/>\r\n  <wadiff id=\"" + DecoderVersion + "\"/>\r\n  <bootloader version=\""
-                    + BootLoaderVersion + "\"/>\r\n</Identification>\r\n");
+                case "lif":
+                    if (text == "lif,Identification")
+                        body = "<Identification>\r\n  <hwplatform name=\"" + Platform + "\" serialnr=\"" + SerialNumber
+                            + "\" rxfullid=\"" + FullId + "\"/>\r\n  <mainboard type=\"" + MainBoard + "\"/>\r\n  <gnssfw version=\""
+                            + FirmwareVersion + "\"/>\r\n  <wadiff id=\"" + DecoderVersion + "\"/>\r\n  <bootloader version=\""
+                            + BootLoaderVersion + "\"/>\r\n</Identification>\r\n";
+                    else if (text == "lif,LorlerixSubscriptionInfo")
+                        body = "  LorlerixSubscriptionInfo," + SubscriptionFields() + "," + ConfirmationCode + "\r\n";
+                    break;
+                case "llbb":
+                    body = "  User1, " + BeamLine(UserBeam);
+                    foreach (Beam beam in StandardBeams)
+                        body += "  Lorlerix" + beam.Name + ", " + BeamLine(beam);
+                    break;
+                case "glsm":
+                    body = "  LBandSelectMode, manual, Lorlerix, " + SelectedBeam + "\r\n";
+                    break;
+                case "slsm":
+                    if (args.Length == 4 && args[1] == "manual" && args[2] == "Lorlerix"
+                        && (args[3] == "User1" || StandardBeams.Any(b => "Lorlerix" + b.Name == args[3])))
+                    {
+                        SelectedBeam = args[3];
+                        body = "  LBandSelectMode, manual, Lorlerix, " + SelectedBeam + "\r\n";
+                    }
+                    break;
+                case "slbb":
+                    long frequency;
+                    int rate;
+                    if (args.Length == 7 && args[1] == "User1" && long.TryParse(args[2], out frequency) && frequency >= 1525000000
+                        && frequency <= 1559000000 && args[3].StartsWith("baud") && int.TryParse(args[3].Substring(4), out rate)
+                        && args[4].Length > 0 && args[4].Length <= 8 && args[5].Length == 1)
+                    {
+                        UserBeam = new Beam(args[4], args[5], frequency, rate);
+                        body = "  User1, " + BeamLine(UserBeam);
+                    }
+                    break;
+                case "gapw":
+                    if (text == "gapw,Main")
+                        body = "  AntennaPower, Main, " + AntennaPower + "\r\n";
+                    break;
+                case "sapw":
+                    if (text == "sapw,Main,on" || text == "sapw,Main,off")
+                    {
+                        AntennaPower = args[2];
+                        body = "  AntennaPower, Main, " + AntennaPower + "\r\n";
+                    }
+                    break;
+                case "gcs":
+                    body = "";
+                    for (int i = 0; i < 3; i++)
+                        body += "  COMSettings, SER" + (i + 1) + ", baud" + PortBaud[i] + ", bits8, No, bit1, none\r\n";
+                    break;
+                case "scs":
+                    int baudPort = PortIndex(args, 1);
+                    int baud;
+                    if (baudPort >= 0 && args.Length == 7 && args[2].StartsWith("baud") && int.TryParse(args[2].Substring(4), out baud))
+                    {
+                        PortBaud[baudPort] = baud;
+                        body = "  COMSettings, " + args[1] + ", " + args[2] + ", bits8, No, bit1, none\r\n";
+                    }
+                    break;
+                case "gdio":
+                    body = DataInOut(0) + DataInOut(1) + DataInOut(2);
+                    break;
+                case "gso":
+                    body = "";
+                    for (int i = 0; i < 3; i++)
+                        body += "  SBFOutput, Stream" + (i + 1) + ", SER" + (i + 1) + ", " + Join(SbfBlocks[i]) + ", OnChange\r\n";
+                    break;
+                case "sso":
+                    int stream = args.Length == 5 ? Array.IndexOf(new[] { "Stream1", "Stream2", "Stream3" }, args[1]) : -1;
+                    if (stream >= 0 && args[2] == "SER" + (stream + 1)
+                        && args[3].TrimStart('+', '-').Split('+').All(block => SbfBlockNames.Contains(block)))
+                    {
+                        SbfBlocks[stream] = Change(Join(SbfBlocks[stream]), args[3]);
+                        body = "  SBFOutput, " + args[1] + ", " + args[2] + ", " + Join(SbfBlocks[stream]) + ", OnChange\r\n";
+                    }
+                    break;
+                case "lvrs":
+                    body = "";
+                    foreach (string station in ReferenceStations)
+                        body += "  LorlerixReferenceStation, " + station + "\r\n";
+                    break;
+                case "gvrs":
+                    body = StationSelection("RTCMa", RtcmA) + StationSelection("RTCMb", RtcmB);
+                    break;
+                case "svrs":
+                    HashSet<string> selection = args.Length != 3 ? null : args[1] == "RTCMa" ? RtcmA : args[1] == "RTCMb" ? RtcmB : null;
+                    string id = args.Length == 3 ? args[2].Substring(1) : null;
+                    if (selection != null && (args[2] == "all" || args[2] == "none" || ReferenceStations.Contains(id)))
+                    {
+                        if (args[2] == "all")
+                            selection.UnionWith(ReferenceStations);
+                        else if (args[2] == "none")
+                            selection.Clear();
+                        else if (args[2][0] == '+')
+                            selection.Add(id);
+                        else if (args[2][0] == '-')
+                            selection.Remove(id);
+                        body = StationSelection(args[1], selection);
+                    }
+                    break;
+                case "eccf":
+                    if (text == "eccf,Current,Boot")
+                        body = "  Current configuration saved to Boot\r\n";
+                    break;
+                case "sdio":
+                    int port = PortIndex(args, 1);
+                    if (port >= 0 && args.Length == 4)
+                    {
+                        if (args[2] != "")
+                            PortInput[port] = args[2];
+                        PortOutput[port] = Join(Change(PortOutput[port], args[3]));
+                        body = DataInOut(port);
+                        Display(PortOutput[0].Split('+').Contains("ASCIIDisplay"));
+                    }
+                    break;
             }
-            else if (text == "lif,LorlerixSubscriptionInfo")
-            {
-                Reply(text, "  LorlerixSubscriptionInfo," + SubscriptionFields() + "," + ConfirmationCode + "\r\n");
-            }
+            if (body != null)
+                Send("$L: " + text + "\r\n" + body + Prompt);
             else
-            {
                 Send("$L? " + text + ": Invalid command!\r\n" + Prompt);
+        }
+
+        private static int PortIndex(string[] args, int index)
+        {
+            return args.Length > index ? Array.IndexOf(new[] { "SER1", "SER2", "SER3" }, args[index]) : -1;
+        }
+
+        /// <summary>"+X" adds X to the list, "-X" removes it, anything else replaces the list.</summary>
+        private static List<string> Change(string list, string change)
+        {
+            List<string> items = list.Split('+').Where(item => item != "none" && item != "").ToList();
+            if (change.StartsWith("+") || change.StartsWith("-"))
+            {
+                items.Remove(change.Substring(1));
+                if (change[0] == '+')
+                    items.Add(change.Substring(1));
+                return items;
+            }
+            return new List<string>(change.Split('+'));
+        }
+
+        private static string Join(IEnumerable<string> items)
+        {
+            string joined = string.Join("+", items);
+            return joined == "" ? "none" : joined;
+        }
+
+        private string DataInOut(int port)
+        {
+            return "  DataInOut(SER" + (port + 1) + ", " + PortInput[port] + ", " + PortOutput[port] + ")\r\n";
+        }
+
+        /// <summary>Frequency, data rate, name, ID and state, as llbb lists each beam.</summary>
+        private static string BeamLine(Beam beam)
+        {
+            return beam.Frequency + ", baud" + beam.DataRate + ", \"" + beam.Name + "\",\"" + beam.Id + "\",Enabled\r\n";
+        }
+
+        /// <summary>none, all, all-(those not selected) or the selected stations, joined by '+'.</summary>
+        private static string StationSelection(string stream, HashSet<string> selected)
+        {
+            string list;
+            if (selected.Count == 0)
+                list = "none";
+            else if (selected.Count == ReferenceStations.Length)
+                list = "all";
+            else if (selected.Count > ReferenceStations.Length / 2)
+                list = "all-" + string.Join("+", ReferenceStations.Where(station => !selected.Contains(station)));
+            else
+                list = string.Join("+", ReferenceStations.Where(selected.Contains));
+            return "  LorlerixReferenceStations, " + stream + ", \"" + list + "\"\r\n";
+        }
+
+        private void Display(bool on)
+        {
+            if (on && asciiDisplay == null)
+                asciiDisplay = new Timer(delegate { lock (this) { Send(StatusBlock()); } }, null, 1000, 1000);
+            else if (!on && asciiDisplay != null)
+            {
+                asciiDisplay.Dispose();
+                asciiDisplay = null;
             }
         }
 
-        private void Reply(string command, string body)
+        private string StatusBlock()
         {
-            Send("$L: " + command + "\r\n" + body + Prompt);
+            Beam beam = SelectedBeam == "User1" ? UserBeam : StandardBeams.First(b => "Lorlerix" + b.Name == SelectedBeam);
+            return "$TD L-Band Receiver Status        " + DateTime.UtcNow.ToString("HH:mm:ss") + " UTC\r\n"
+                + "  Beam         : " + beam.Name + "  " + beam.Frequency + " Hz  " + beam.DataRate + " baud\r\n"
+                + "  Antenna      : power " + AntennaPower + "\r\n"
+                + "  Tracker      : locked  C/N0 " + CarrierToNoise.ToString("0.0") + " dB-Hz  offset " + TuningOffset + " Hz\r\n"
+                + "  Decoder      : service " + (ServiceEnabled ? "enabled" : "disabled") + ", " + (RtcmA.Count + RtcmB.Count) + " station selections\r\n"
+                + "####>";
         }
     }
 }

@@ -6,12 +6,40 @@
 // A receiver answers only when its port was opened at its own rate (LBR 115200, OEM 9600).
 using System;
 using System.IO.Ports;
+using System.Linq;
 using System.Text;
 
 namespace LBAND_Control.Stubs
 {
     public abstract class SimulatedReceiver
     {
+        /// <summary>A satellite beam: name, one-character ID, frequency (Hz) and data rate (bps).</summary>
+        public class Beam
+        {
+            public string Name;
+            public string Id;
+            public long Frequency;
+            public int DataRate;
+
+            public Beam(string name, string id, long frequency, int dataRate)
+            {
+                Name = name;
+                Id = id;
+                Frequency = frequency;
+                DataRate = dataRate;
+            }
+        }
+
+        /// <summary>The service's standard beams, the same for both kinds.</summary>
+        public static readonly Beam[] StandardBeams = new[] { "25E", "98W", "143.5E", "AORE", "AORW", "IOR", "POR", "EMEA",
+            "NA-E", "NA-W", "SA", "APAC", "AUS", "ME", "AF" }
+            .Select((name, i) => new Beam(name, "123456789ABCDEF".Substring(i, 1), 1525500000 + i * 2250000L, 600 << (i % 4))).ToArray();
+
+        /// <summary>The service's reference station IDs.</summary>
+        public static readonly string[] ReferenceStations = { "3016", "3027", "3044", "3045", "3046", "3048", "3055", "3059",
+            "3080", "3093", "3095", "3096", "3102", "3110", "3117", "3121", "3134", "3142", "3150", "3163", "3171", "3188",
+            "3194", "3207", "3215", "3226" };
+
         private static LbrReceiver lbr;
         private static OemReceiver oem;
         private readonly StringBuilder line = new StringBuilder();
@@ -26,6 +54,10 @@ namespace LBAND_Control.Stubs
         public string ServiceArea = "04";
         public string ServiceLevel = "2";
         public string ConfirmationCode = null;
+
+        // Signal, shown by both kinds' status reports.
+        public double CarrierToNoise = 44.8;
+        public int TuningOffset = 120;
 
         public static string[] PortNames()
         {

@@ -81,6 +81,13 @@ namespace LBAND_Control.Stubs
             }
         }
 
+        /// <summary>Brings both kinds back to their first state, as at the start of a run (for the tests).</summary>
+        public static void Reset()
+        {
+            lbr = null;
+            oem = null;
+        }
+
         internal static SimulatedReceiver AttachedTo(string portName)
         {
             string[] ports = PortNames();

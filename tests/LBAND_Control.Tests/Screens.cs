@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -48,21 +49,32 @@ namespace LBAND_Control.Tests
             return Answering(() => Find<Button>(startup, "OKButton").PerformClick());
         }
 
-        /// <summary>Runs an action that may show modal message boxes, closes them and tells whether any came up.</summary>
+        /// <summary>Runs an action, closing any message box it shows; tells whether one came up.</summary>
         public static bool Answering(Action action)
         {
-            bool shown = false;
+            return Answering(action, null) != "";
+        }
+
+        /// <summary>
+        /// Runs an action that may show modal message boxes, answers each with the given button (or
+        /// closes it) and returns their messages (Mono draws the message itself and keeps it in a field).
+        /// </summary>
+        public static string Answering(Action action, string button)
+        {
+            string shown = "";
             System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer();
             closer.Interval = 50;
             closer.Tick += delegate
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToArray())
                 {
-                    if (form.Modal)
-                    {
-                        shown = true;
+                    shown += string.Concat(form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Where(field => field.FieldType == typeof(string)).Select(field => field.GetValue(form))) + "|";
+                    Button answer = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == button);
+                    if (answer != null)
+                        answer.PerformClick();
+                    else
                         form.Close();
-                    }
                 }
             };
             closer.Start();
@@ -98,6 +110,7 @@ namespace LBAND_Control.Tests
             Program.myParser.ConnectionDescriptor = null;
             Program.menuIdent = null;
             Startup.mainMenu.Hide();
+            LBAND_Control.Stubs.SimulatedReceiver.Reset();
             foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                 if (form != Startup.mainMenu)
                     form.Dispose();

@@ -29,7 +29,7 @@ namespace LBAND_Control.Stubs
         // SER1, SER2, SER3: baud rate, input, output ("+"-joined list or "none").
         public int[] PortBaud = { 115200, 19200, 38400 };
         public string[] PortInput = { "CMD", "none", "CMD" };
-        public string[] PortOutput = { "SBF", "NMEA", "none" };
+        public string[] PortOutput = { "SBF", "RTCMb", "none" };
         // SBF blocks of Stream1..Stream3, output on SER1..SER3.
         public List<string>[] SbfBlocks = { new List<string> { "LBandReceiverStatus" }, new List<string>(), new List<string>() };
 
@@ -158,11 +158,13 @@ namespace LBAND_Control.Stubs
                     break;
                 case "sdio":
                     int port = PortIndex(args, 1);
-                    if (port >= 0 && args.Length == 4)
+                    if (port >= 0 && (args.Length == 4 || (args.Length == 5 && args[4] == "")))
                     {
+                        // An empty input or output field leaves that setting as it is.
                         if (args[2] != "")
                             PortInput[port] = args[2];
-                        PortOutput[port] = Join(Change(PortOutput[port], args[3]));
+                        if (args[3] != "")
+                            PortOutput[port] = Join(Change(PortOutput[port], args[3]));
                         body = DataInOut(port);
                         Display(PortOutput[0].Split('+').Contains("ASCIIDisplay"));
                     }

@@ -39,13 +39,136 @@ namespace LBAND_Control.Stubs
 
         private Timer asciiDisplay;
 
+        // Reset and boot loader: a hard reset reboots, and "GARx,saub" sent while booting stops in
+        // the boot loader, which loads S-records, writes them with "autoscr" and boots them.
+        private enum Stage { Running, Booting, BootLoader, Loading }
+        private Stage stage = Stage.Running;
+        private Timer bootWindow;
+        private string bootInput;
+        private SortedDictionary<uint, byte> loaded = new SortedDictionary<uint, byte>();
+        private uint startAddress;
+        private int rejectedRecords;
+        private bool upgraded;
+        public byte[] FirmwareImage = new byte[0];
+
         protected override int Baud
         {
             get { return 115200; }
         }
 
+        protected override void Received(char c)
+        {
+            if (stage != Stage.Booting)
+            {
+                base.Received(c);
+                return;
+            }
+            bootInput += c;
+            if (bootInput.EndsWith("GARx,saub"))
+            {
+                bootWindow.Dispose();
+                stage = Stage.BootLoader;
+                Send("\r\nU-Boot 1.1.4 (LBR boot loader)\r\n\r\nU-Boot> ");
+            }
+        }
+
+        private void Reboot()
+        {
+            stage = Stage.Booting;
+            bootInput = "";
+            Send("$E: LBR is booting\r\n");
+            bootWindow = new Timer(delegate
+            {
+                lock (this)
+                {
+                    if (stage == Stage.Booting)
+                    {
+                        stage = Stage.Running;
+                        Send("  LBR firmware " + FirmwareVersion + " running\r\n" + Prompt);
+                    }
+                }
+            }, null, 1500, Timeout.Infinite);
+        }
+
+        private void BootLoaderCommand(string text)
+        {
+            switch (text)
+            {
+                case "loads":
+                    loaded.Clear();
+                    rejectedRecords = 0;
+                    stage = Stage.Loading;
+                    Send("## Ready for S-Record download ...\r\n");
+                    break;
+                case "autoscr 0x20000000":
+                    // The upgrade script writes the loaded image only when every record was good
+                    // and the start address lies in it.
+                    upgraded = rejectedRecords == 0 && loaded.Count > 0 && startAddress >= loaded.Keys.First() && startAddress <= loaded.Keys.Last();
+                    if (upgraded)
+                        FirmwareImage = loaded.Values.ToArray();
+                    Send("## Executing script at 20000000\r\nupgrade: executed\r\nU-Boot> ");
+                    break;
+                case "run bootrtems":
+                    if (upgraded)
+                    {
+                        stage = Stage.Running;
+                        Send("## Starting application at 0x" + startAddress.ToString("X8") + " ...\r\n  LBR firmware running\r\n" + Prompt);
+                    }
+                    else
+                        Send("## Booting failed: no valid firmware image\r\nU-Boot> ");
+                    break;
+                case "reset":
+                    Reboot();
+                    break;
+                default:
+                    Send("Unknown command '" + text + "' - try 'help'\r\nU-Boot> ");
+                    break;
+            }
+        }
+
+        /// <summary>Takes one S-record: data (S1-S3) is kept, an end record (S7-S9) ends the download.</summary>
+        private void Record(string text)
+        {
+            byte[] bytes = text.Length > 4 && text[0] == 'S' ? Hex(text.Substring(2)) : null;
+            int type = text.Length > 1 ? text[1] - '0' : -1;
+            int addressLength = type == 0 || type == 1 || type == 5 || type == 9 ? 2 : type == 2 || type == 8 ? 3 : type == 3 || type == 7 ? 4 : 0;
+            if (bytes == null || addressLength == 0 || bytes[0] != bytes.Length - 1 || bytes.Length < addressLength + 2
+                || bytes.Aggregate(0, (sum, b) => sum + b) % 256 != 0xFF)
+            {
+                rejectedRecords++;
+                return;
+            }
+            uint address = 0;
+            for (int i = 1; i <= addressLength; i++)
+                address = (address << 8) | bytes[i];
+            if (type >= 1 && type <= 3)
+            {
+                for (int i = addressLength + 1; i < bytes.Length - 1; i++)
+                    loaded[address + (uint)(i - addressLength - 1)] = bytes[i];
+            }
+            else if (type >= 7)
+            {
+                startAddress = address;
+                stage = Stage.BootLoader;
+                uint first = loaded.Count > 0 ? loaded.Keys.First() : 0, last = loaded.Count > 0 ? loaded.Keys.Last() : 0;
+                Send("## First Load Addr = 0x" + first.ToString("X8") + "\r\n## Last  Load Addr = 0x" + last.ToString("X8")
+                    + "\r\n## Total Size      = 0x" + loaded.Count.ToString("X8") + " = " + loaded.Count + " Bytes\r\n"
+                    + "## Start Addr      = 0x" + startAddress.ToString("X8") + "\r\nU-Boot> ");
+            }
+        }
+
         protected override void Command(string text)
         {
+            if (stage == Stage.BootLoader)
+            {
+                BootLoaderCommand(text);
+                return;
+            }
+            if (stage == Stage.Loading)
+            {
+                Record(text);
+                return;
+            }
             string[] args = text.Split(',');
             string body = null;
             switch (args[0])
@@ -152,6 +275,10 @@ namespace LBAND_Control.Stubs
                         body = StationSelection(args[1], selection);
                     }
                     break;
+                case "erst":
+                    if (text == "erst,Hard,none")
+                        body = "  Hard reset\r\n";
+                    break;
                 case "eccf":
                     if (text == "eccf,Current,Boot")
                         body = "  Current configuration saved to Boot\r\n";
@@ -171,7 +298,11 @@ namespace LBAND_Control.Stubs
                     break;
             }
             if (body != null)
+            {
                 Send("$L: " + text + "\r\n" + body + Prompt);
+                if (args[0] == "erst")
+                    Reboot();
+            }
             else
                 Send("$L? " + text + ": Invalid command!\r\n" + Prompt);
         }

@@ -3,6 +3,7 @@
 // acknowledged with $PRPS,ACK and one it refuses with $PRPS,NAK.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace LBAND_Control.Stubs
@@ -38,6 +39,12 @@ namespace LBAND_Control.Stubs
         public char FixQuality = '2';
         public int SatellitesUsed = 8;
         private bool diagnosticReady = true;
+
+        // Program flash: what the last finished programming wrote, and what is being written now.
+        private const int FlashSize = 0x80000;
+        public byte[] FirmwareImage = new byte[0];
+        private bool programming;
+        private List<byte> programmed;
 
         protected override int Baud
         {
@@ -168,6 +175,33 @@ namespace LBAND_Control.Stubs
                         (field[3] == "R" ? InputMode : OutputMode)[port] = mode;
                         SpeedCode[port] = speed;
                         FramingCode[port] = framing;
+                        return true;
+                    }
+                    break;
+                case "DPM":     // programming mode: 1 enters it, 2 erases the flash, 0 leaves it
+                    if (field.Length != 3 || (field[2] != "1" && !programming))
+                        break;
+                    if (field[2] == "1")
+                        programming = true;
+                    else if (field[2] == "2")
+                        programmed = new List<byte>();
+                    else if (field[2] == "0")
+                    {
+                        programming = false;
+                        if (programmed != null)
+                            FirmwareImage = programmed.ToArray();
+                        programmed = null;
+                    }
+                    else
+                        break;
+                    return true;
+                case "DPD":     // one block of program data, written at the next free flash address
+                    byte[] data = field.Length == 4 ? Hex(field[3]) : null;
+                    if (programming && programmed != null && data != null && data.Length > 0
+                        && int.TryParse(field[2], NumberStyles.HexNumber, null, out number) && number == programmed.Count
+                        && number + data.Length <= FlashSize)
+                    {
+                        programmed.AddRange(data);
                         return true;
                     }
                     break;

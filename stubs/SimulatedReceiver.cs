@@ -107,19 +107,22 @@ namespace LBAND_Control.Stubs
                     return;     // At another rate the receiver sees only noise.
                 port = from;
                 for (int i = offset; i < offset + count; i++)
-                {
-                    char c = (char)buffer[i];
-                    if (c == '\r' || c == '\n')
-                    {
-                        if (line.Length > 0)
-                            Command(line.ToString());
-                        line.Length = 0;
-                    }
-                    else
-                    {
-                        line.Append(c);
-                    }
-                }
+                    Received((char)buffer[i]);
+            }
+        }
+
+        /// <summary>Gathers characters into command lines, ended by CR or LF.</summary>
+        protected virtual void Received(char c)
+        {
+            if (c == '\r' || c == '\n')
+            {
+                if (line.Length > 0)
+                    Command(line.ToString());
+                line.Length = 0;
+            }
+            else
+            {
+                line.Append(c);
             }
         }
 
@@ -128,6 +131,14 @@ namespace LBAND_Control.Stubs
         {
             return (ServiceEnabled ? "E" : "D") + "," + OperatingMode + "," + (DisableReceived ? "1" : "0") + ","
                 + string.Join(",", Subscriptions) + "," + ServiceCharacter + "," + ServiceArea + "," + ServiceLevel;
+        }
+
+        /// <summary>The bytes that pairs of hex digits stand for; null when the text is not such pairs.</summary>
+        protected static byte[] Hex(string text)
+        {
+            if (text.Length % 2 != 0 || !text.All(Uri.IsHexDigit))
+                return null;
+            return Enumerable.Range(0, text.Length / 2).Select(i => Convert.ToByte(text.Substring(2 * i, 2), 16)).ToArray();
         }
 
         protected void Send(string text)

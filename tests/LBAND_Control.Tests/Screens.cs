@@ -59,7 +59,7 @@ namespace LBAND_Control.Tests
         /// Runs an action that may show modal message boxes, answers each with the given button (or
         /// closes it) and returns their messages (Mono draws the message itself and keeps it in a field).
         /// </summary>
-        public static string Answering(Action action, string button)
+        public static string Answering(Action action, string button, string fileName = null)
         {
             string shown = "";
             System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer();
@@ -70,6 +70,13 @@ namespace LBAND_Control.Tests
                 {
                     shown += string.Concat(form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
                         .Where(field => field.FieldType == typeof(string)).Select(field => field.GetValue(form))) + "|";
+                    Button open = Descendants(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Open");
+                    if (open != null && fileName != null)
+                    {
+                        Descendants(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                        open.PerformClick();
+                        continue;
+                    }
                     Button answer = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == button);
                     if (answer != null)
                         answer.PerformClick();
@@ -81,6 +88,11 @@ namespace LBAND_Control.Tests
             action();
             closer.Dispose();
             return shown;
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
         }
 
         /// <summary>Starts as the program does and connects manually to the given receiver kind.</summary>

@@ -7,13 +7,8 @@ using Xunit;
 
 namespace LBAND_Control.Tests
 {
-    public class BeamsTests : IDisposable
+    public class BeamsTests : ScreenTests
     {
-        public void Dispose()
-        {
-            Screens.Disconnect();
-        }
-
         private static Beams OpenBeams(string receiver)
         {
             Screens.Connect(receiver);

@@ -5,13 +5,8 @@ using Xunit;
 
 namespace LBAND_Control.Tests
 {
-    public class ConnectionTests : IDisposable
+    public class ConnectionTests : ScreenTests
     {
-        public void Dispose()
-        {
-            Screens.Disconnect();
-        }
-
         [Fact]
         public void ManualConnectIdentifiesEachReceiverKind()
         {

@@ -5,13 +5,8 @@ using Xunit;
 
 namespace LBAND_Control.Tests
 {
-    public class InformationScreenTests : IDisposable
+    public class InformationScreenTests : ScreenTests
     {
-        public void Dispose()
-        {
-            Screens.Disconnect();
-        }
-
         private static string ShownText(Form screen)
         {
             RichTextBox box = Screens.Find<RichTextBox>(screen, "richTextBox1");

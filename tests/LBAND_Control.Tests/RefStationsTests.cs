@@ -7,13 +7,8 @@ using Xunit;
 
 namespace LBAND_Control.Tests
 {
-    public class RefStationsTests : IDisposable
+    public class RefStationsTests : ScreenTests
     {
-        public void Dispose()
-        {
-            Screens.Disconnect();
-        }
-
         private static RefStations OpenStations(string receiver)
         {
             Screens.Connect(receiver);

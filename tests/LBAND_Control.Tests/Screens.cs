@@ -8,6 +8,15 @@ using Xunit;
 
 namespace LBAND_Control.Tests
 {
+    /// <summary>Tests that start the program's screens; each ends closing them and the port.</summary>
+    public abstract class ScreenTests : IDisposable
+    {
+        public void Dispose()
+        {
+            Screens.Disconnect();
+        }
+    }
+
     /// <summary>
     /// Drives the program's own forms as a user would: Startup's buttons, the main menu's items.
     /// Screen updates arrive by BeginInvoke, so waits pump the message loop.

@@ -6,13 +6,8 @@ using Xunit;
 
 namespace LBAND_Control.Tests
 {
-    public class SerialCommsTests : IDisposable
+    public class SerialCommsTests : ScreenTests
     {
-        public void Dispose()
-        {
-            Screens.Disconnect();
-        }
-
         private static SerialComms OpenSerialComms(string receiver)
         {
             Screens.Connect(receiver);

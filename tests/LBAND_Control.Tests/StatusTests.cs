@@ -5,13 +5,8 @@ using Xunit;
 
 namespace LBAND_Control.Tests
 {
-    public class StatusTests : IDisposable
+    public class StatusTests : ScreenTests
     {
-        public void Dispose()
-        {
-            Screens.Disconnect();
-        }
-
         [Fact]
         public void LbrStatusShowsTheReceiversAsciiDisplayUntilExit()
         {

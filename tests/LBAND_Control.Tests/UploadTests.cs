@@ -7,13 +7,8 @@ using Xunit;
 
 namespace LBAND_Control.Tests
 {
-    public class UploadTests : IDisposable
+    public class UploadTests : ScreenTests
     {
-        public void Dispose()
-        {
-            Screens.Disconnect();
-        }
-
         private static string Record(int type, uint address, int addressLength, byte[] data)
         {
             byte[] bytes = new[] { (byte)(addressLength + data.Length + 1) }

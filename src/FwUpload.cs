@@ -344,6 +344,7 @@ namespace LBAND_Control
                                 // the Windows Forms timer tied to the UI message loop it ticks on.
                                 bootLoaderTimer.Enabled = true;
                                 bootLoaderTimer.Start();
+                                this.uploadProgressBar.Style = ProgressBarStyle.Blocks;
                             }
                             break;
                         }

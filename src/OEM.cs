@@ -527,12 +527,12 @@ namespace LBAND_Control
                 Parser.parseInfo.gpsLat += csvField;
 
                 csvField = Program.myParser.getCsvField(ref OEMMessage, 5, "\n");
-                // Longitude is dddmm.mmmm. The fraction starts after the '.' at index 5. Unlike
-                // latitude, the minutes string keeps its fraction digits before the seconds are
-                // added.
+                // Longitude is dddmm.mmmm. As for latitude, the first five chars are degrees and
+                // whole minutes, and the chars after the '.' at index 5 go to convertGPSSeconds.
                 if (csvField.Length > 6)
                 {
                     csvFieldGPS2 = csvField.Substring(6);
+                    csvField = csvField.Substring(0, 5);
                     csvField = csvField.Insert(3, "o ");
                     csvField += "'";
                     csvField += convertGPSSeconds(csvFieldGPS2);

@@ -38,6 +38,7 @@ namespace LBAND_Control.Tests
             Assert.Contains(" Decoder Access Status\t: Enabled", status.Text);
             Assert.Contains(" Position Input\t\t: ( 8 sats, DiffCorr )", status.Text);
             Assert.Contains("- lat\t= 51o 30' 24.7\"N", status.Text);
+            Assert.Contains("- lon\t= 000o 07'51.1\"W", status.Text);
             Assert.Contains(" Quality Figure\t\t\t: 5", diagnostics.Text);
             Assert.Contains(" BER(min, av, max)\t\t: (4, 5, 6)", diagnostics.Text);
         }

@@ -16,19 +16,28 @@ namespace LBAND_Control.Tests
             return "S" + type + BitConverter.ToString(bytes).Replace("-", "") + (0xFF - bytes.Sum(b => b) % 256).ToString("X2") + "\r\n";
         }
 
-        private static readonly byte[] Image = Enumerable.Range(0, 48).Select(i => (byte)(i * 5)).ToArray();
+        // 1000 bytes make a file of more than one 2000-byte chunk, so the progress bar steps.
+        private static readonly byte[] Image = Enumerable.Range(0, 1000).Select(i => (byte)(i * 5)).ToArray();
 
         private static string SRecords()
         {
-            return Record(0, 0, 2, new byte[] { 0x66, 0x77 }) + Record(3, 0x20000000, 4, Image.Take(32).ToArray())
-                + Record(3, 0x20000020, 4, Image.Skip(32).ToArray()) + Record(7, 0x20000000, 4, new byte[0]);
+            string records = Record(0, 0, 2, new byte[] { 0x66, 0x77 });
+            for (int offset = 0; offset < Image.Length; offset += 32)
+            {
+                records += Record(3, 0x20000000u + (uint)offset, 4, Image.Skip(offset).Take(32).ToArray());
+            }
+            return records + Record(7, 0x20000000, 4, new byte[0]);
         }
 
         /// <summary>Browse, pick the file, OK, OK; returns the upload screen once its Exit is enabled again.</summary>
         private static FwUpload Upload(string receiver, string fileName, byte[] contents)
         {
             Screens.Connect(receiver);
-            FwUpload screen = Screens.OpenFromMenu<FwUpload>("uploadFirmwareToolStripMenuItem");
+            return Upload(Screens.OpenFromMenu<FwUpload>("uploadFirmwareToolStripMenuItem"), fileName, contents);
+        }
+
+        private static FwUpload Upload(FwUpload screen, string fileName, byte[] contents)
+        {
             string path = Path.Combine(Path.GetTempPath(), fileName);
             File.WriteAllBytes(path, contents);
             Screens.Answering(() => Screens.Find<Button>(screen, "browseButton").PerformClick(), "OK", path);
@@ -56,9 +65,21 @@ namespace LBAND_Control.Tests
         }
 
         [Fact]
+        public void SecondLbrUploadFromTheSameWindowSucceeds()
+        {
+            byte[] file = System.Text.Encoding.ASCII.GetBytes(SRecords());
+            FwUpload screen = Upload("LBR", "upload.srec", file);
+            ((LbrReceiver)SimulatedReceiver.Current).FirmwareImage = new byte[0];
+            Upload(screen, "upload.srec", file);
+            Assert.Equal("Installation Successful!", Shown(screen));
+            Assert.Equal(Image, ((LbrReceiver)SimulatedReceiver.Current).FirmwareImage);
+            Assert.False(screen.IsDisposed);
+        }
+
+        [Fact]
         public void LbrFileWithABadRecordEndsInFailure()
         {
-            string records = SRecords().Replace("S315200000", "S315200001");
+            string records = SRecords().Replace("S32520000020", "S32520000021");
             FwUpload screen = Upload("LBR", "broken.srec", System.Text.Encoding.ASCII.GetBytes(records));
             Assert.Equal("Installation Failed", Shown(screen));
             Assert.Empty(((LbrReceiver)SimulatedReceiver.Current).FirmwareImage);

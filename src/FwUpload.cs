@@ -224,6 +224,7 @@ namespace LBAND_Control
                 // starts the timer, because each tick sends the buffer first and reads afterwards.
                 if ((e.step == 3) && (!bootLoaderTimer.Enabled))
                 {
+                    inputFile = null;   // Stays null if the file cannot be opened; WriteToRichTextBox then ends the upload.
                     try
                     {
                         inputFile = new BinaryReader(System.IO.File.Open(upgradeFilePath, FileMode.Open, FileAccess.Read));
@@ -279,7 +280,7 @@ namespace LBAND_Control
                                 dpdMessage = "$PRPS,DPD,";
                                 dpdMessage += flashAddress.ToString("X5");
                                 dpdMessage += ',';
-                                for (int i = 0; i < 128; i++)
+                                for (int i = 0; i < readLength; i++)
                                 {
                                     dpdMessage += buffer[i].ToString("X2");
                                 }
@@ -337,6 +338,13 @@ namespace LBAND_Control
                 {
                     case 3:
                         {
+                            // The upgrade file could not be opened, so nothing is sent and the
+                            // upload ends as a failed one does.
+                            if (inputFile == null)
+                            {
+                                e.progress = "\n\t\tInstallation Failed";
+                                goto case 5;
+                            }
                             // Start sending upgrade file...
                             if (!bootLoaderTimer.Enabled)
                             {
@@ -386,7 +394,7 @@ namespace LBAND_Control
 
                             // The counter is cleared after each step, so it measures bytes since
                             // the last step, not the total sent.
-                            if (cumulativeReadLength > progressStep)
+                            if (cumulativeReadLength >= progressStep)
                             {
                                 uploadProgressBar.PerformStep();
                                 cumulativeReadLength = 0;
@@ -466,6 +474,7 @@ namespace LBAND_Control
                                 else if (Program.programConfig.Type.Contains("Thales OEM"))
                                 {
                                      // Set up for OEM firmware upload...
+                                    inputFile = null;
                                     try
                                     {
                                         // The Thales file is opened before programming mode is
@@ -484,7 +493,7 @@ namespace LBAND_Control
 
                                         dpdMessage = "$PRPS,DPD,00000,";
 
-                                        for (int i = 0; i < 128; i++)
+                                        for (int i = 0; i < readLength; i++)
                                         {
                                             dpdMessage += buffer[i].ToString("X2");                                            
                                         }
@@ -505,8 +514,17 @@ namespace LBAND_Control
                                     }
 
                                     // This request starts the Thales step sequence reported back
-                                    // through OnBootLoaderDataReady.
-                                    Program.myParser.sendMessage(Program.myOEM.COEMEnterProgrammingMode);
+                                    // through OnBootLoaderDataReady. If the file could not be
+                                    // opened it is not sent, and the upload ends as a failed one.
+                                    if (inputFile != null)
+                                        Program.myParser.sendMessage(Program.myOEM.COEMEnterProgrammingMode);
+                                    else
+                                    {
+                                        BootLoaderEventArgs failed = new BootLoaderEventArgs();
+                                        failed.step = 3;
+                                        failed.progress = "\n\t\tInstallation Failed";
+                                        WriteToRichTextBox(this, ref failed);
+                                    }
                                 }
                             }
 
@@ -555,7 +573,7 @@ namespace LBAND_Control
                 {
                     cumulativeReadLength += readLength;
 
-                    if (cumulativeReadLength > progressStep)
+                    if (cumulativeReadLength >= progressStep)
                     {
                         uploadProgressBar.PerformStep();
                         cumulativeReadLength = 0;

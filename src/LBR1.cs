@@ -809,13 +809,17 @@ namespace LBAND_Control
                 nextCrCommaPosition = 0;
                 indexBaudAtEnd = 0;
                 // Reads at most three SER port lines, which become rows 0 to 2 of portSettings. If
-                // fewer ports are found, the rows left over keep their earlier values.
+                // fewer ports are found, the rows left over keep their earlier values. The closing
+                // prompt ("SER1>") also holds "SER", but no '\r' follows it, so the search ends
+                // there.
                 for (index = 0; index < 3; index++)
                 {
                     indexComPort = LBRMessage.IndexOf("SER", nextCrCommaPosition, LBRMessage.Length - nextCrCommaPosition);
                     if (indexComPort > 0)
                     {
                         nextCrCommaPosition = LBRMessage.IndexOf('\r', indexComPort);
+                        if (nextCrCommaPosition < 0)
+                            break;
                         comPort = LBRMessage.Substring(indexComPort, nextCrCommaPosition - indexComPort);
                         indexBaudAtEnd = comPort.IndexOf("baud", 0, comPort.Length);
                         if (indexBaudAtEnd > 0)
@@ -863,6 +867,8 @@ namespace LBAND_Control
                     if ((indexcomPort = LBRMessage.IndexOf("SER", nextCrCommaPosition, LBRMessage.Length - nextCrCommaPosition)) > 0)
                     {
                         nextCrCommaPosition = LBRMessage.IndexOf('\r', indexcomPort);
+                        if (nextCrCommaPosition < 0)
+                            break;  // The closing prompt, as in the com settings above.
                         comPort = LBRMessage.Substring(indexcomPort, nextCrCommaPosition - indexcomPort);
                         setting = Program.myParser.getCsvField(ref comPort, 1, ")");
                         subIndex = (setting.StartsWith(" ")) ? 1 : 0;

@@ -643,10 +643,11 @@ namespace LBAND_Control
                 Array.Clear(Parser.parseInfo.referenceStations, 0, Parser.parseInfo.referenceStations.Length);  // Reset the array to prevent clashes.
                 if ((refField = Program.myParser.getCsvField(ref OEMMessage, 3, "\n")) != null) // First field is additional '1' field.
                 {
-                    // Reads up to 40 entries at fields 2, 4, 6 ... and stops at the first null. No
-                    // display event is raised here. The selected-station query is sent, and its
-                    // reply (DDR) raises the event.
-                    while (refCount < 40 && (refField = Program.myParser.getCsvField(ref OEMMessage, refCount * 2 + 2, "\n")) != null)
+                    // Reads up to 40 entries, the station id being the third of each entry's four
+                    // fields (fields 7, 11, 15 ... in the format above), and stops at the first
+                    // null. No display event is raised here. The selected-station query is sent,
+                    // and its reply (DDR) raises the event.
+                    while (refCount < 40 && (refField = Program.myParser.getCsvField(ref OEMMessage, refCount * 4 + 7, "\n")) != null)
                     {
                         Parser.parseInfo.referenceStations[refCount, 0] = refField;
                         refCount++;
@@ -775,7 +776,7 @@ namespace LBAND_Control
                                     parityText = "8-O-1";
                                     break;
                                 case ("3"):
-                                    parityText = "8-0-2";
+                                    parityText = "8-O-2";
                                     break;
                                 case ("4"):
                                     parityText = "8-N-1";
@@ -908,7 +909,7 @@ namespace LBAND_Control
 
             longVal = ulong.Parse(gpsSeconds);
             longVal = (longVal * 60) / 10000; // Convert to fraction of degree.
-            val = longVal.ToString();
+            val = longVal.ToString("000");    // Tenths of a second: 5 becomes "00.5", 50 "05.0".
             val = val.Insert(2, ".");
             return (val);
         }

@@ -99,6 +99,9 @@ namespace LBAND_Control
         }
 
         // Events to receive and notify of data in to and out from the port respectively.
+        // The port may raise several receive events at once on pool threads. They run one at a
+        // time, because each reads the port into the shared receivedData and readLen.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         private void serialPort_DataReceived(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
         {
             // Read data. Then if read fully without timeout (or be stuck in loop)

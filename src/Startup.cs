@@ -116,9 +116,10 @@ namespace LBAND_Control
             if (System.IO.File.Exists(configFilePath))                              // Does the configuration file exist?
             {
                 XmlSerializer serializer = new XmlSerializer(Program.programConfig.GetType());      // Instantiate an XML serializer object
+                StreamReader reader = null;
                 try
                 {
-                    StreamReader reader = new StreamReader(configFilePath);                         // Instantiate a stream reader object
+                    reader = new StreamReader(configFilePath);                                      // Instantiate a stream reader object
                     // DTD processing is prohibited and no resolver is set, so the config file
                     // cannot pull in external entities.
                     Program.programConfig = (Configuration)serializer.Deserialize(XmlReader.Create(reader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }));          // Deserialize the xml file
@@ -154,6 +155,7 @@ namespace LBAND_Control
                 }
                 catch (InvalidOperationException)
                 {
+                    reader.Close();                                                 // Close the stream the failed read left open
 			        // Show a warning...
                     MessageBox.Show(string.Format(("Unable to deserialize configuration file '{0}'"), configFilePath));
 		        }
@@ -244,6 +246,10 @@ namespace LBAND_Control
                     {
                         MessageBox.Show(string.Format(("Folder Access Denied - Please set write permission for the '{0}' directory."), configFolder));
                     }
+                    catch (IOException)
+                    {
+                        MessageBox.Show(string.Format(("Unable to write configuration file '{0}'"), configFilePath));
+                    }
 
                     // Send an identification request to the receiver
                     if (Program.programConfig.Type.Contains("Septentrio LBR") == true)
@@ -293,6 +299,10 @@ namespace LBAND_Control
                 catch (SecurityException)
                 {
                     MessageBox.Show(string.Format(("Folder Access Denied - Please set write permission for the '{0}' directory."), configFolder));
+                }
+                catch (IOException)
+                {
+                    MessageBox.Show(string.Format(("Unable to write configuration file '{0}'"), configFilePath));
                 }
                 
                 autoDetectTimer1.Dispose();     // Destory the autodetect timer
@@ -442,7 +452,7 @@ namespace LBAND_Control
                             // When user connects this tool to previous boot up receiver, there is no NEMA identification (only can response to native request) 
                             // So after test it with OEM and LBR, it determines which type of receiver it is.
 
-                           if (portCount < PCPortComboBox.Items.Count)                               // Have all the PC ports NOT been checked?
+                           if (portCount + 1 < PCPortComboBox.Items.Count)                           // Have all the PC ports NOT been checked (this one included)?
                             {
                                 // Resetting to 0 lets the next port again be tried with the type
                                 // swap first, then the port advance.
@@ -523,6 +533,7 @@ namespace LBAND_Control
             // Initialize auto detect counters
             receiverTypeCount = 0;
             portCount = 0;
+            timerCount = 0;
 
             // Supress these manual connection controls
             RXTypeLabel.Visible = false;

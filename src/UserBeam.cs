@@ -83,6 +83,7 @@ namespace LBAND_Control
             if ((beamNameLength == 0) || (beamNameLength > 8))
             {
                 MessageBox.Show("Invalid length of Beam Name");
+                return;
             }
 
             if (frequencyTextBox.Text.Length > 0)
@@ -94,20 +95,23 @@ namespace LBAND_Control
                 if (!int.TryParse(frequencyTextBox.Text, out freq) || (freq < 1525000000) || (freq > 1559000000))
                 {
                     MessageBox.Show("Invalid Frequency");
+                    return;
                 }
             }
             else if (frequencyTextBox.Text.Length == 0)
             {
                 MessageBox.Show("Invalid Frequency");
+                return;
             }
 
             if (dataRateComboBox.Text.Length == 0)
             {
                 MessageBox.Show("No Data Rate value selected");
+                return;
             }
 
-            // Sending is gated only on the three fields being non-empty. The length, range and
-            // parse checks above only show messages.
+            // Each check above returns after its message, so nothing is sent and the form stays
+            // open for the user to correct the values.
             if ((beamNameTextBox.Text.Length > 0)
                 && (frequencyTextBox.Text.Length > 0)
                 && (dataRateComboBox.Text.Length > 0))
@@ -146,8 +150,8 @@ namespace LBAND_Control
                     command += frequencyTextBox.Text;
                     command += ",";
                     // The data rate is sent as an index: 600=0, 1200=1, 2400=2, 4800=3. Each code
-                    // carries the '*' before the checksum. Any other text appends neither the code
-                    // nor the '*'.
+                    // carries the '*' before the checksum. Any other text is refused like the
+                    // checks above.
                     switch (dataRateComboBox.Text)
                     {
                         case "600":
@@ -162,6 +166,9 @@ namespace LBAND_Control
                         case "4800":
                             command += "3*";
                             break;
+                        default:
+                            MessageBox.Show("Invalid Data Rate");
+                            return;
                     }
 
                     // Calculate checksum and add to outgoing string

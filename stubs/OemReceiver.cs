@@ -114,8 +114,9 @@ namespace LBAND_Control.Stubs
                 case "DDD":
                     Sentence("PRPS,DDD,M," + SelectedChannel.ToString("00"));
                     break;
-                case "DDL":
-                    Sentence("PRPS,DDL," + string.Join(",", ReferenceStations.Select(id => id + "," + (0x5D00 + int.Parse(id) % 256).ToString("X4"))));
+                case "DDL":     // a "1,M,U" header with its own checksum, then "1", a blank, the id and a code per station
+                    Sentence("PRPS,DDL,1,M,U*" + Checksum("PRPS,DDL,1,M,U") + ","
+                        + string.Join(",", ReferenceStations.Select(id => "1,," + id + "," + (0x5D00 + int.Parse(id) % 256).ToString("X4"))));
                     break;
                 case "DDR":
                     if (field.Length == 4 && field[3] == "0")

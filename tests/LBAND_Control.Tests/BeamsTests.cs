@@ -108,11 +108,13 @@ namespace LBAND_Control.Tests
         public void UserBeamFieldsAreChecked()
         {
             Beams screen = OpenBeams("LBR");
-            Assert.Contains("Invalid length of Beam Name", Enter(EditUserBeam(screen), "", "1545000000", "1200"));
-            Assert.Contains("Invalid length of Beam Name", Enter(EditUserBeam(screen), "NineChars", "1545000000", "1200"));
-            Assert.Contains("Invalid Frequency", Enter(EditUserBeam(screen), "MyBeam", "1524999999", "1200"));
-            Assert.Contains("Invalid Frequency", Enter(EditUserBeam(screen), "MyBeam", "", "1200"));
-            Assert.Contains("No Data Rate value selected", Enter(EditUserBeam(screen), "MyBeam", "1545000000", ""));
+            UserBeam form = EditUserBeam(screen);
+            Assert.Contains("Invalid length of Beam Name", Enter(form, "", "1545000000", "1200"));
+            Assert.Contains("Invalid length of Beam Name", Enter(form, "NineChars", "1545000000", "1200"));
+            Assert.Contains("Invalid Frequency", Enter(form, "MyBeam", "1524999999", "1200"));
+            Assert.Contains("Invalid Frequency", Enter(form, "MyBeam", "", "1200"));
+            Assert.Contains("No Data Rate value selected", Enter(form, "MyBeam", "1545000000", ""));
+            Assert.True(form.Visible);   // left open for the user to correct the values
             Screens.Pump(() => false, 1000);
             Assert.Equal("Custom", ((LbrReceiver)SimulatedReceiver.Current).UserBeam.Name);
         }

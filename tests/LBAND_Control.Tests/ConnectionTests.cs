@@ -48,6 +48,25 @@ namespace LBAND_Control.Tests
         }
 
         [Fact]
+        public void SettingsThatCannotBeWrittenAreReportedAndTheMenuStillOpens()
+        {
+            string folder = Startup.configFolder;
+            Startup.configFolder = Path.GetTempFileName();   // a file, so the folder cannot be created
+            try
+            {
+                Startup startup = null;
+                Assert.True(Screens.Answering(() => startup = Screens.ShowStartup("OEM")));
+                Assert.True(Screens.ConnectManually(startup, Screens.OemType));
+                Assert.True(Startup.mainMenu.Visible);
+            }
+            finally
+            {
+                File.Delete(Startup.configFolder);
+                Startup.configFolder = folder;
+            }
+        }
+
+        [Fact]
         public void SettingsWrittenOnOkAreReadBackAtTheNextStart()
         {
             Startup startup = Screens.ShowStartup("OEM", "COM1,COM2");

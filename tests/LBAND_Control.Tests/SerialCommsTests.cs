@@ -67,6 +67,16 @@ namespace LBAND_Control.Tests
         }
 
         [Fact]
+        public void AnLbrReplyListingTwoPortsFillsTheirRows()
+        {
+            Screens.Connect("LBR");
+            string reply = "$L: gcs,all\r\n  COMSettings, SER1, baud115200, bits8, No, bit1, none\r\n"
+                + "  COMSettings, SER2, baud57600, bits8, No, bit1, none\r\nSER1>";
+            Program.myLBR1.LBRResponseFilter(reply.ToCharArray(), reply.Length);
+            Assert.Equal("57600", Parser.parseInfo.portSettings[1, 0]);
+        }
+
+        [Fact]
         public void CheckingAnSbfBlockAddsItToTheSbfStream()
         {
             SerialComms screen = OpenSerialComms("LBR");

@@ -30,7 +30,7 @@ namespace LBAND_Control.Tests
             Status screen = Screens.OpenFromMenu<Status>("signalAndStatusInformationToolStripMenuItem");
             RichTextBox status = Screens.Find<RichTextBox>(screen, "statusTextBox");
             RichTextBox diagnostics = Screens.Find<RichTextBox>(screen, "diagnosticsTextBox");
-            Screens.Pump(() => status.Text.Contains("Position Input"), 10000);
+            Screens.Pump(() => status.Text.Contains("- lon\t= 000o 07'51.1\"W"), 10000);
 
             Assert.Contains(" Frame Sync\t\t: in-lock", status.Text);
             Assert.Contains(" Bit Error Rate\t\t: E-5", status.Text);
@@ -64,6 +64,14 @@ namespace LBAND_Control.Tests
             Assert.Equal("G (General ID)", Parser.parseInfo.serviceID);
             Assert.Equal("", Parser.parseInfo.AGC);
             Assert.Equal("Disabled", Parser.parseInfo.serviceStatus);
+        }
+
+        [Fact]
+        public void GpsSecondsUnderTenKeepTheirTenths()
+        {
+            Feed(Sentence("PRPS,GGA,123456,5130.08333,N,00007.01350,W,2,08"));
+            Assert.Equal("51o 30' 04.9\"N", Parser.parseInfo.gpsLat);
+            Assert.Equal("000o 07'00.8\"W", Parser.parseInfo.gpsLong);
         }
 
         private static string Shown(Func<ParsedInfoEventArgs> info, string box)

@@ -88,10 +88,30 @@ namespace LBAND_Control.Tests
         [Fact]
         public void OemBinaryFileIsProgrammedBlockByBlock()
         {
-            byte[] image = Enumerable.Range(0, 256).Select(i => (byte)(255 - i)).ToArray();
+            byte[] image = Enumerable.Range(0, 300).Select(i => (byte)(255 - i)).ToArray();   // the last block is short
             FwUpload screen = Upload("OEM", "upload.bin", image);
             Assert.Equal("Installation Successful!", Shown(screen));
             Assert.Equal(image, ((OemReceiver)SimulatedReceiver.Current).FirmwareImage);
+        }
+
+        [Theory, InlineData("LBR"), InlineData("OEM")]
+        public void AFileThatCannotBeOpenedEndsTheUploadAsFailed(string receiver)
+        {
+            string path = Path.Combine(Path.GetTempPath(), receiver == "LBR" ? "locked.srec" : "locked.bin");
+            File.WriteAllBytes(path, Image);
+            using (File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+                Screens.Connect(receiver);
+                FwUpload screen = Screens.OpenFromMenu<FwUpload>("uploadFirmwareToolStripMenuItem");
+                Button exit = Screens.Find<Button>(screen, "exitButton");
+                string shown = Screens.Answering(() =>
+                {
+                    Screens.Find<Button>(screen, "browseButton").PerformClick();
+                    Screens.Pump(() => exit.Enabled, 30000);
+                }, "OK", path);
+                Assert.Contains("IO Exception", shown);
+                Assert.Equal("Installation Failed", Shown(screen));
+            }
         }
     }
 }
